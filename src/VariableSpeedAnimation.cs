@@ -1,0 +1,46 @@
+using UnityEngine;
+
+public class VariableSpeedAnimation : AnimationController {
+	public Sprite[] runForwardSequence;
+	public Sprite[] runBackwardSequence;
+	public Sprite[] runSidewaysSequence;
+	
+	public float overrideSpeed =2f;
+	
+	/// <summary>
+	/// When moving faster than overrideSpeed, the run frames are used. set must be a valid index
+	/// into the chosen run array.
+	/// </summary>
+	public override void setPlayerSpriteWithDir(Direction dir, int set){
+		if(GetComponent<Rigidbody2D>().velocity.magnitude > overrideSpeed){
+			if(dir == Direction.Forward){
+				setPlayerSprite(runForwardSequence[set]);
+			}else if(dir == Direction.Right || dir == Direction.Left){
+				setPlayerSprite(runSidewaysSequence[set]);
+			}else if(dir == Direction.Backwards){
+				setPlayerSprite(runBackwardSequence[set]);
+			}
+		}else{
+			base.setPlayerSpriteWithDir(dir,set);
+		}
+	}
+
+	/// <summary>
+	/// Below overrideSpeed the base result is discarded and null is returned. null is also returned
+	/// for any direction that is not listed.
+	/// </summary>
+	public override Sprite[] getOverrideSprites(Direction direction){
+		if(GetComponent<Rigidbody2D>().velocity.magnitude > overrideSpeed){
+			if(direction == Direction.Forward){
+				return runForwardSequence;
+			}else if(direction == Direction.Right || direction == Direction.Left){
+				return runSidewaysSequence;
+			}else if(direction == Direction.Backwards){
+				return runBackwardSequence;
+			}
+		}else{
+			base.getOverrideSprites(direction);
+		}
+		return null;
+	}
+}
