@@ -8,11 +8,11 @@ public class XboxInputModule : StandaloneInputModule
 	EventSystem es;
 
 	/// <summary>
-	/// Returning false tells the EventSystem this module is not supported.
+	/// Supported, so the EventSystem processes this module.
 	/// </summary>
 	public override bool IsModuleSupported() 
 	{
-		return false;
+		return true;
 	}
 
 	public override void Process()

@@ -1,0 +1,9 @@
+using System;
+
+/// <summary>
+/// The serializable base of the gamepad types.
+/// </summary>
+[Serializable]
+public abstract class GPInputObject
+{
+}
