@@ -1,6 +1,7 @@
 using UnityEngine;
 using System;
 using System.Collections;
+using System.Collections.Generic;
 
 /// <summary>
 /// The inventory on the object named "HUD". Slot indexes: 0-10 inventory, 11-22 the closest extra
@@ -61,16 +62,24 @@ public class HUDController : MonoBehaviour {
 	}
 
 	/// <summary>
+	/// Every slot index; the storage's only when there is one.
+	/// </summary>
+	IEnumerable<int> slotIndexes(ExtraStorage extra){
+		for(int i = 0; i < 26; i++){
+			if(extra != null || i < 11 || i >= 23){
+				yield return i;
+			}
+		}
+	}
+
+	/// <summary>
 	/// The nearest slot within slotDistance that is empty or holds the same kind of item, or -1.
 	/// </summary>
 	public int findClosestSlot(Vector3 position, InventoryItem item){
 		ExtraStorage extra = getClosestExtra();
 		int chosen = -1;
 		float distance = slotDistance;
-		for(int i = 0; i < 26; i++){
-			if(i >= 11 && i < 23 && extra == null){
-				continue;
-			}
+		foreach(int i in slotIndexes(extra)){
 			InventoryItem[] slots;
 			int at;
 			Transform place = slotAt(i, extra, out slots, out at);
@@ -96,10 +105,7 @@ public class HUDController : MonoBehaviour {
 
 	public void redrawInventory(){
 		ExtraStorage extra = getClosestExtra();
-		for(int i = 0; i < 26; i++){
-			if(i >= 11 && i < 23 && extra == null){
-				continue;
-			}
+		foreach(int i in slotIndexes(extra)){
 			InventoryItem[] slots;
 			int at;
 			Transform place = slotAt(i, extra, out slots, out at);
