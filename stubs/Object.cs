@@ -42,7 +42,7 @@ namespace UnityEngine
 			GameObject source = original as GameObject ?? ((Component)(Object)original).gameObject;
 			var map = new Dictionary<object, object>();
 			GameObject copy = copyTree(source, null, map);
-			foreach (var pair in map.ToArray())
+			foreach (var pair in map)
 			{
 				if (pair.Key is Component c && !(c is Transform))
 				{
