@@ -7,12 +7,11 @@ using UnityEngine;
 [Serializable]
 public class GPInputAxis : GPInputObject
 {
-	public string axisName;
+    public string axisName;
 
-	public GPInputAxis(string axisName)
-	{
-		this.axisName = axisName;
-	}
+    public GPInputAxis(string axisName) {
+        this.axisName = axisName;
+    }
 
-	public float value { get { return Input.GetAxis(axisName); } }
+    public float value { get { return Input.GetAxis(axisName); } }
 }

@@ -3,20 +3,17 @@
 /// </summary>
 public class GPInputController
 {
-	static GPInputController instance;
-	GPInputGamePad soloGamePad = new GPInputXboxGamePad(1);
+    static GPInputController instance;
+    GPInputGamePad soloGamePad = new GPInputXboxGamePad(1);
 
-	public static GPInputController getInstance()
-	{
-		if (instance == null)
-		{
-			instance = new GPInputController();
-		}
-		return instance;
-	}
+    public static GPInputController getInstance() {
+        if (instance == null) {
+            instance = new GPInputController();
+        }
+        return instance;
+    }
 
-	public GPInputGamePad getSoloGamePad()
-	{
-		return soloGamePad;
-	}
+    public GPInputGamePad getSoloGamePad() {
+        return soloGamePad;
+    }
 }

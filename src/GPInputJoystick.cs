@@ -3,12 +3,11 @@ using System;
 [Serializable]
 public class GPInputJoystick : GPInputObject
 {
-	public GPInputAxis xAxis;
-	public GPInputAxis yAxis;
+    public GPInputAxis xAxis;
+    public GPInputAxis yAxis;
 
-	public GPInputJoystick(GPInputAxis xAxis, GPInputAxis yAxis)
-	{
-		this.xAxis = xAxis;
-		this.yAxis = yAxis;
-	}
+    public GPInputJoystick(GPInputAxis xAxis, GPInputAxis yAxis) {
+        this.xAxis = xAxis;
+        this.yAxis = yAxis;
+    }
 }
