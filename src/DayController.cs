@@ -1,3 +1,4 @@
+using System.Collections;
 using UnityEngine;
 
 public class DayController : MonoBehaviour {
@@ -8,7 +9,9 @@ public class DayController : MonoBehaviour {
 		instance = this;
 	}
 
-	void Start(){
+	// Applied a frame after Start, once every plant has started and set its own sprite.
+	IEnumerator Start(){
+		yield return null;
 		setSeason(season);
 	}
 

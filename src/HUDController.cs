@@ -168,6 +168,7 @@ public class HUDController : MonoBehaviour {
 		}else{
 			slots[at] = dropped.item;
 		}
+		checkJournalItems(dropped.item);
 		Destroy(dropped.gameObject);
 		redrawInventory();
 	}

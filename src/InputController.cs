@@ -33,7 +33,6 @@ public class InputController : MonoBehaviour
 	void Awake()
 	{
 		instance = this;
-		input = InputType.Keyboard;
 	}
 
 	void Update()

@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class TrapController : MonoBehaviour {
 	/// <summary>
-	/// None: idle, so it can be picked up. Set: baited. Caught: a rabbit in it. Checked: the rabbit
+	/// None: idle, so picking it up gives back a Trap item. Set: baited. Caught: a rabbit in it. Checked: the rabbit
 	/// taken out.
 	/// </summary>
 	public enum State {

@@ -26,7 +26,7 @@ public class VariableSpeedAnimation : AnimationController {
 	}
 
 	/// <summary>
-	/// Below overrideSpeed the base result is discarded and null is returned. null is also returned
+	/// Below overrideSpeed the base result (the walk frames) is returned. Above it, null is returned
 	/// for any direction that is not listed.
 	/// </summary>
 	public override Sprite[] getOverrideSprites(Direction direction){
@@ -39,7 +39,7 @@ public class VariableSpeedAnimation : AnimationController {
 				return runBackwardSequence;
 			}
 		}else{
-			base.getOverrideSprites(direction);
+			return base.getOverrideSprites(direction);
 		}
 		return null;
 	}

@@ -85,9 +85,11 @@ public class InventoryTests : SceneTest
 		PlaceablePickup baited = Placed<PlaceablePickup>(Item.Trap, 3, 1);
 		baited.gameObject.AddComponent<TrapController>().state = TrapController.State.Set;
 		hud.items[0] = new InventoryItem(Item.Trap, 2);
+		MainMenuController.instance.journalItems[0] = new JournalItem { foundMethod = JournalItem.FoundMethod.Collect, item = Item.Trap, key = "trap" };
 		Engine.Frame();
 		Drag(new Vector3(1, 1), hud.inventorySlots[0].position);
 		Assert.Equal(3, hud.items[0].total);
+		Assert.Equal(1, PlayerPrefs.GetInt("trap"));
 		Assert.Equal(baited, Object.FindObjectsOfType<TrapController>().Single().GetComponent<PlaceablePickup>());
 		Assert.Empty(Object.FindObjectsOfType<InventoryItemIndex>());
 

@@ -92,6 +92,7 @@ public class ScreenTests : SceneTest
 	public void SleepScreenPagesWithKeysButtonsAndPadAndContinuesAfterLoading()
 	{
 		Add<InputController>("Input");
+		Press(KeyCode.Mouse1);
 		SleepContentController sleep = Sleep();
 		Engine.Frame();
 		sleep.setUpContent(SleepContentController.ContentType.StartFixedQuoteAndAll, false);
@@ -136,6 +137,7 @@ public class ScreenTests : SceneTest
 	public void SliderColoursFollowTheInputType()
 	{
 		Add<InputController>("Input");
+		Press(KeyCode.A);
 		SliderSetUpController colours = Add<SliderSetUpController>("Settings");
 		colours.sliders = new[] { Add<Slider>("FX") };
 		colours.lightBrownColor = new Color(1, 1, 1);
@@ -150,9 +152,13 @@ public class ScreenTests : SceneTest
 	public void InputTypeFollowsTheDeviceUsedLast()
 	{
 		Add<InputController>("Input");
-		Engine.Frame();
+		Press(KeyCode.A);
 		Assert.Equal(InputController.InputType.Keyboard, InputController.getInput());
 		Press(padB);
+		Application.LoadLevel(1);
+		Engine.Frame();
+		Add<InputController>("Input");
+		Engine.Frame();
 		Assert.Equal(InputController.InputType.Controller, InputController.getInput());
 		Press(KeyCode.A);
 		Assert.Equal(InputController.InputType.Keyboard, InputController.getInput());
@@ -327,6 +333,7 @@ public class ScreenTests : SceneTest
 	public void TitleMenuSettingsHowToPlayBackAndStore()
 	{
 		TitleScreenMainmenu menu = Program.buildTitleScreen();
+		Press(KeyCode.A);
 		Program.click("Settings");
 		menu.fxVolume.value = 0.4f;
 		menu.onFxSliderChanged();

@@ -50,13 +50,13 @@ public class WorldTests : SceneTest
 		VariableSpeedAnimation figure = body.gameObject.AddComponent<VariableSpeedAnimation>();
 		figure.objectRenderer = body.gameObject.AddComponent<SpriteRenderer>();
 		figure.walkForwardSequence = Sprites("walk", 2);
-		figure.runForwardSequence = Sprites("run", 2);
+		figure.runForwardSequence = Sprites("run", 3);
 		body.velocity = new Vector2(0, -3);
 		Engine.Run(0.2f);
 		Assert.Equal("run1", figure.objectRenderer.sprite.name);
 		body.velocity = new Vector2(0, -1);
-		Engine.Run(0.1f);
-		Assert.StartsWith("walk", figure.objectRenderer.sprite.name);
+		string[] walked = Enumerable.Range(0, 3).Select(i => { Engine.Run(0.1f); return figure.objectRenderer.sprite.name; }).ToArray();
+		Assert.Equal(new[] { "walk0", "walk1", "walk0" }, walked);
 	}
 
 	static T Seasonal<T>(string name) where T : SeasonObject, new()
@@ -98,12 +98,19 @@ public class WorldTests : SceneTest
 	[Fact]
 	public void FireweedIsPickedSavedRestoredAndHiddenOutsideSpring()
 	{
+		// Made before the plant, so its Start runs first.
+		DayController day = Add<DayController>("Day");
+		day.season = SeasonObject.Season.Winter;
 		FireweedController weed = Seasonal<FireweedController>("Fireweed");
 		weed.renderer = weed.GetComponent<SpriteRenderer>();
 		weed.shadow = weed.GetComponent<ShadowCreator>();
 		weed.fireweedSprites = Sprites("flower", 2);
 		weed.pickedSprite = new Sprite { name = "picked" };
 		Engine.Frame();
+		Engine.Frame();
+		Assert.Null(weed.renderer.sprite);
+		Assert.False(weed.GetComponent<Collider2D>().enabled);
+		day.setSeason(SeasonObject.Season.Spring);
 		Assert.StartsWith("flower", weed.renderer.sprite.name);
 		weed.pickFireWeed();
 		var saved = new SaveObject(0, weed.getState(), 0, 0, 0);
@@ -112,11 +119,6 @@ public class WorldTests : SceneTest
 		Assert.Equal(0, weed.getState());
 		weed.setState(saved.state);
 		Assert.Equal("picked", weed.shadow.shadowRenderer.sprite.name);
-		DayController day = Add<DayController>("Day");
-		day.season = SeasonObject.Season.Winter;
-		Engine.Frame();
-		Assert.Null(weed.renderer.sprite);
-		Assert.False(weed.GetComponent<Collider2D>().enabled);
 		day.setSeason(SeasonObject.Season.Spring);
 		Assert.Equal("picked", weed.renderer.sprite.name);
 	}
