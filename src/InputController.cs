@@ -30,23 +30,27 @@ public class InputController : MonoBehaviour
 	public DisplayInput displayInput = new DisplayInput();
 	public float deadZone = 0.3f;
 
+	// The pad's buttons and axes, gathered once; each reads Input when asked.
+	GPInputButton[] buttons;
+	GPInputAxis[] axes;
+
 	void Awake()
 	{
 		instance = this;
-	}
-
-	void Update()
-	{
 		GPInputGamePad pad = GPInputController.getInstance().getSoloGamePad();
-		GPInputButton[] buttons = {
+		buttons = new GPInputButton[] {
 			pad.getAButton(), pad.getBButton(), pad.getXButton(), pad.getYButton(), pad.getLbButton(), pad.getRbButton(),
 			pad.getLeftMenuButton(), pad.getRightMenuButton(), pad.getLeftAnalogButton(), pad.getRightAnalogButton(),
 			pad.getDpadUpButton(), pad.getDpadDownButton(), pad.getDpadLeftButton(), pad.getDpadRightButton()
 		};
-		GPInputAxis[] axes = {
+		axes = new GPInputAxis[] {
 			pad.getLeftAnalog().xAxis, pad.getLeftAnalog().yAxis, pad.getRightAnalog().xAxis, pad.getRightAnalog().yAxis,
 			pad.getDpadHorizontalButton(), pad.getDpadVerticalButton()
 		};
+	}
+
+	void Update()
+	{
 		bool padUsed = false;
 		foreach (GPInputButton b in buttons)
 		{

@@ -2,8 +2,8 @@ using UnityEngine;
 
 public class TrapController : MonoBehaviour {
 	/// <summary>
-	/// None: idle, so picking it up gives back a Trap item. Set: baited. Caught: a rabbit in it. Checked: the rabbit
-	/// taken out.
+	/// None: idle, so picking it up gives back a Trap item. Set: baited. Caught: a rabbit in it.
+	/// Checked: the rabbit taken out.
 	/// </summary>
 	public enum State {
 		None, Set, Caught, Checked
