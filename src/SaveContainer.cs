@@ -89,8 +89,9 @@ public class SaveContainer
         saveTex.LoadImage(data);
         saveTex.Apply();
 
-        // Replaces any older entry, because Add throws on a duplicate key.
+        // Replaces and destroys any older entry, because Add throws on a duplicate key.
         if(screenShots.ContainsKey(id)){
+            UnityEngine.Object.Destroy(screenShots[id]);
             screenShots.Remove(id);
         }
         screenShots.Add(id, saveTex);
@@ -121,6 +122,7 @@ public class SaveContainer
             yield return w;
 
             Texture2D screenShot = w.texture;
+            w.Dispose();
             if (screenShot != null)
             {
 

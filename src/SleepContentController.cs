@@ -376,6 +376,7 @@ public class SleepContentController : MonoBehaviour
     public void hideAll(bool fadeOut)
     {
         Debug.Log("Hide All");
+        this.isShowingSleep = false;
         // The canvas must stay on while the fade runs; the recursive call with false turns it off
         // afterwards.
         GetComponent<Canvas>().enabled = true;

@@ -360,14 +360,15 @@ public class TitleScreenMainmenu : MonoBehaviour {
 	public void onProgressHowTo()
 	{		
 		tutorialProgress++;
+		Sprite[] tutorial = Application.isMobilePlatform?mobileTutorial:pcTutorial;
 
 			// Going past the last sprite closes the tutorial, so an empty array closes it at once.
-			if(tutorialProgress>=mobileTutorial.Length)
+			if(tutorialProgress>=tutorial.Length)
 			{
 				controlsMenuObject.gameObject.SetActive(false);
 				onShow();
 				return;
 			}
-			ivControl.sprite = mobileTutorial[tutorialProgress];
+			ivControl.sprite = tutorial[tutorialProgress];
 	}
 }

@@ -75,9 +75,9 @@ public class TutorialStep {
 					return true;
 				}
 			}
-			// A placed trap also reports success, but this path does not save progress, so the
-			// check runs again next time.
+			// A trap already placed also completes the step.
 			if(GameObject.FindObjectsOfType<TrapController>().Length > 0){
+				setCompletedStep(mainKey,step);
 				return true;
 			}
 			return false;

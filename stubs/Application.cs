@@ -16,6 +16,7 @@ namespace UnityEngine
 		public static int loadedLevel = -1;
 		public static string loadedLevelName;
 		public static bool quitRequested;
+		public static bool isMobilePlatform => false; // this host is a desktop
 
 		public static string persistentDataPath
 		{
@@ -60,7 +61,7 @@ namespace UnityEngine
 	}
 
 	// Fetches at once. WWW_BASE, when set, replaces the scheme and host of an http(s) address.
-	public class WWW : YieldInstruction
+	public class WWW : YieldInstruction, IDisposable
 	{
 		static HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds(5) };
 		public byte[] bytes = new byte[0];
@@ -92,6 +93,7 @@ namespace UnityEngine
 		}
 
 		public string text => Encoding.UTF8.GetString(bytes);
+		public void Dispose() { bytes = new byte[0]; }
 
 		// An engine texture is always given; bytes that aren't an image give a small blank one.
 		public Texture2D texture

@@ -173,9 +173,7 @@ public class InventoryTests : SceneTest
 		Assert.Equal(TutorialStep.StepType.StartFire, tutorial.getLastStep().stepType);
 		TrapController trap = Add<TrapController>("Trap");
 		Assert.True(tutorial.processTutorial());
-		Assert.Equal(TutorialStep.StepType.CraftTrap, tutorial.getStep().stepType);
-		hud.addItem(new InventoryItem(Item.Trap, 1), false, false);
-		Assert.True(tutorial.processTutorial());
+		Assert.Equal(TutorialStep.StepType.PlaceTrap, tutorial.getStep().stepType);
 		Assert.True(tutorial.processTutorial());
 		Assert.False(tutorial.processTutorial());
 		foreach (TrapController.State state in new[] { TrapController.State.Set, TrapController.State.Caught, TrapController.State.Checked })

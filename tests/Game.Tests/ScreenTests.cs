@@ -345,10 +345,10 @@ public class ScreenTests : SceneTest
 		Assert.Equal((0.4f, 0.6f), (menu.fxVolume.value, menu.musicVolume.value));
 
 		Program.click("How to play");
-		Assert.Equal("Tutorial 1", menu.ivControl.sprite.name);
+		Assert.Equal("PC tutorial 1", menu.ivControl.sprite.name);
 		Program.click("Next");
 		Program.click("Next");
-		Assert.Equal("Tutorial 3", menu.ivControl.sprite.name);
+		Assert.Equal("PC tutorial 3", menu.ivControl.sprite.name);
 		Program.click("Next");
 		Assert.True(menu.titleMenu.activeSelf && !menu.controlsMenuObject.activeSelf);
 
