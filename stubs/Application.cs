@@ -1,5 +1,6 @@
-// Stand-in for the Unity engine's Application (data folder, level loads, quit), PlayerPrefs, WWW
-// and the asset types Texture2D, Sprite and AudioClip. Nothing is drawn or played.
+// Stand-in for the Unity engine's Application (data folder, level loads, quit, a desktop
+// platform), PlayerPrefs, WWW and the asset types Texture2D, Sprite and AudioClip. Nothing is drawn
+// or played.
 using System;
 using System.Collections.Generic;
 using System.IO;
