@@ -61,8 +61,8 @@ public class SaveContainer
     {
         // Rounds up to whole minutes before splitting, e.g. 3661 s gives 62 min, shown as "1h:
         // 02m".
-        int totalMinutes = Mathf.CeilToInt((float)secondsPlayed / 60f);
-        int hours = Mathf.FloorToInt((float)totalMinutes / 60f);
+        int totalMinutes = Mathf.CeilToInt(secondsPlayed / 60f);
+        int hours = Mathf.FloorToInt(totalMinutes / 60f);
         int minutes = totalMinutes - hours * 60;
         return hours + "h: " + minutes.ToString("00") + "m";
     }
@@ -79,12 +79,11 @@ public class SaveContainer
         {
             return screenShots[id];
         }
-        if (!File.Exists(Application.persistentDataPath + "/onmyownscreenshotsave" + id + ".png"))
+        if (!File.Exists(getSaveScreenshotFilePath(id)))
         {
             return null;
         }
-        string path = Application.persistentDataPath + "/onmyownscreenshotsave" + id + ".png";
-        byte[] data = File.ReadAllBytes(path);
+        byte[] data = File.ReadAllBytes(getSaveScreenshotFilePath(id));
         Texture2D saveTex = new Texture2D(160, 80);
         saveTex.LoadImage(data);
         saveTex.Apply();
@@ -110,8 +109,8 @@ public class SaveContainer
 
     IEnumerator loadScreenshot(Image ivImage)
     {
-        string fileName = Application.persistentDataPath + "/onmyownscreenshotsave" + id + ".png";
-        if (!(File.Exists(fileName)))
+        string fileName = getSaveScreenshotFilePath(id);
+        if (!File.Exists(fileName))
         {
             ivImage.enabled = false;
             yield return null;
@@ -266,8 +265,7 @@ public class SaveContainer
         id = PlayerPrefs.GetInt("SaveFileNumber");
         var epochStart = new System.DateTime(1970, 1, 1, 0, 0, 0, System.DateTimeKind.Utc);
         // The int cast holds seconds only up to 2^31-1.
-        int cur_time = (int)(System.DateTime.UtcNow - epochStart).TotalSeconds;
-        savedAtUTC = cur_time;
+        savedAtUTC = (int)(System.DateTime.UtcNow - epochStart).TotalSeconds;
 
         var serializer = new XmlSerializer(typeof(SaveContainer));
         using (var stream = new FileStream(getCurrentSaveFilePath(), FileMode.Create))
