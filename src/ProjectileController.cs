@@ -23,8 +23,7 @@ public class ProjectileController : MonoBehaviour {
 		Vector2 direction = GetComponent<Rigidbody2D>().velocity;
 		// Turns the sprite to face along the velocity. For example, (0,1) gives 90 degrees.
 		float angle = Mathf.Atan2(direction.y, direction.x)* Mathf.Rad2Deg;
-		Quaternion q = Quaternion.AngleAxis(angle, Vector3.forward);
-		transform.rotation = q;
+		transform.rotation = Quaternion.AngleAxis(angle, Vector3.forward);
 
 		objectRenderer.sortingOrder = Mathf.RoundToInt(transform.position.y*-10);
 	}
@@ -67,8 +66,7 @@ public class ProjectileController : MonoBehaviour {
 		}
 		Vector2 direction = GetComponent<Rigidbody2D>().velocity;
 		float angle = Mathf.Atan2(direction.y, direction.x)* Mathf.Rad2Deg;
-		Quaternion q = Quaternion.AngleAxis(angle, Vector3.forward);
-		transform.rotation = q;
+		transform.rotation = Quaternion.AngleAxis(angle, Vector3.forward);
 	}
 
 	public static Vector2 v3To2(Vector3 v3){
