@@ -27,8 +27,8 @@ public class FireweedController : SeasonObject {
 	/// <summary>
 	/// Any nonzero value means picked. 0 does not reset an already picked sprite.
 	/// </summary>
-	public void setState(int open){
-		picked = open == 0 ? false : true;
+	public void setState(int state){
+		picked = state != 0;
 		if(picked){
 			pickFireWeed();
 		}
