@@ -205,14 +205,14 @@ public class SleepContentController : MonoBehaviour
         if (fadeIn)
         {
             contentGameObject.SetActive(false);
-            // The content object stays hidden during the fade; setuContent turns it back on when
+            // The content object stays hidden during the fade; showContent turns it back on when
             // the fade ends.
-            StartCoroutine(fadeBackground(0, 1, fadeInTime, setuContent));
+            StartCoroutine(fadeBackground(0, 1, fadeInTime, showContent));
         }
         else
         {
             background.color = new Color(0, 0, 0, 1);
-            setuContent(false);
+            showContent(false);
         }
     }
 
@@ -220,7 +220,7 @@ public class SleepContentController : MonoBehaviour
     /// Set up visuals for the show content
     /// </summary>
     /// <param name="s"></param>
-    void setuContent(bool s)
+    void showContent(bool s)
     {
         // Its bool is unused; it only exists to fit the Action<bool> callback of fadeBackground.
         Debug.Log("Show Content");
