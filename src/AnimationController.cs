@@ -66,7 +66,7 @@ public class AnimationController : MonoBehaviour
 	IEnumerator animationController()
 	{
 		
-		int set = 0;
+		int frame = 0;
 		Direction lastDir = Direction.Forward;
 		while(true)
 		{
@@ -105,39 +105,39 @@ public class AnimationController : MonoBehaviour
 						
 					}
 				}
-				setPlayerSpriteWithDir(lastDir, set);
+				setPlayerSpriteWithDir(lastDir, frame);
 				// When a sequence exists, it replaces the sprite just set by
 				// setPlayerSpriteWithDir.
 				if(getOverrideSprites(lastDir) != null)
 				{
 					
-					// set can exceed a shorter sequence after a direction change, so it wraps
+					// frame can exceed a shorter sequence after a direction change, so it wraps
 					// before indexing.
-					if(set >= getOverrideSprites(lastDir).Length)
+					if(frame >= getOverrideSprites(lastDir).Length)
 					{
-						set = 0;
+						frame = 0;
 					}
-					setPlayerSprite(getOverrideSprites(lastDir)[set]);
+					setPlayerSprite(getOverrideSprites(lastDir)[frame]);
 					
-					set ++;
-					if(set == getOverrideSprites(lastDir).Length)
+					frame ++;
+					if(frame == getOverrideSprites(lastDir).Length)
 					{
-						set = 0;
+						frame = 0;
 					}
 				}else
 				{
-					set ++;
+					frame ++;
 					
-					if(set == walkForwardSequence.Length)
+					if(frame == walkForwardSequence.Length)
 					{
-						set = 0;
+						frame = 0;
 					}
 				}
 				
 			}else
 			{
 				// When idle, the next walk starts again from frame 0.
-				set = 0;
+				frame = 0;
 				if(lastDir == Direction.Forward)
 				{
 					
@@ -175,31 +175,31 @@ public class AnimationController : MonoBehaviour
 		}
 	}
 
-	public virtual void setPlayerSpriteWithDir(Direction dir, int set)
+	public virtual void setPlayerSpriteWithDir(Direction dir, int frame)
 	{
 		
 		if(dir == Direction.Forward)
 		{
 			// Clamps to the last frame rather than wrapping. Each sequence must be non-empty.
-			if(walkForwardSequence.Length <= set)
+			if(walkForwardSequence.Length <= frame)
 			{
-				set = walkForwardSequence.Length-1;
+				frame = walkForwardSequence.Length-1;
 			}
-			setPlayerSprite(walkForwardSequence[set]);
+			setPlayerSprite(walkForwardSequence[frame]);
 		}else if(dir == Direction.Right || dir == Direction.Left)
 		{
-			if(walkSidewaysSequence.Length <= set)
+			if(walkSidewaysSequence.Length <= frame)
 			{
-				set = walkSidewaysSequence.Length-1;
+				frame = walkSidewaysSequence.Length-1;
 			}
-			setPlayerSprite(walkSidewaysSequence[set]);
+			setPlayerSprite(walkSidewaysSequence[frame]);
 		}else if(dir == Direction.Backwards)
 		{
-			if(walkBackwardSequence.Length <= set)
+			if(walkBackwardSequence.Length <= frame)
 			{
-				set = walkBackwardSequence.Length-1;
+				frame = walkBackwardSequence.Length-1;
 			}
-			setPlayerSprite(walkBackwardSequence[set]);
+			setPlayerSprite(walkBackwardSequence[frame]);
 		}
 	}
 

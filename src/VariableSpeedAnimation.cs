@@ -8,20 +8,20 @@ public class VariableSpeedAnimation : AnimationController {
 	public float overrideSpeed =2f;
 	
 	/// <summary>
-	/// When moving faster than overrideSpeed, the run frames are used. set must be a valid index
+	/// When moving faster than overrideSpeed, the run frames are used. frame must be a valid index
 	/// into the chosen run array.
 	/// </summary>
-	public override void setPlayerSpriteWithDir(Direction dir, int set){
+	public override void setPlayerSpriteWithDir(Direction dir, int frame){
 		if(GetComponent<Rigidbody2D>().velocity.magnitude > overrideSpeed){
 			if(dir == Direction.Forward){
-				setPlayerSprite(runForwardSequence[set]);
+				setPlayerSprite(runForwardSequence[frame]);
 			}else if(dir == Direction.Right || dir == Direction.Left){
-				setPlayerSprite(runSidewaysSequence[set]);
+				setPlayerSprite(runSidewaysSequence[frame]);
 			}else if(dir == Direction.Backwards){
-				setPlayerSprite(runBackwardSequence[set]);
+				setPlayerSprite(runBackwardSequence[frame]);
 			}
 		}else{
-			base.setPlayerSpriteWithDir(dir,set);
+			base.setPlayerSpriteWithDir(dir,frame);
 		}
 	}
 
