@@ -95,7 +95,7 @@ public class PlaceablePickup : MonoBehaviour {
 
 		pickingUp = true;
 		onPickup();
-		Vector3 orginalPosition = transform.position;
+		Vector3 originalPosition = transform.position;
 		// Drawn on the HUD layer while dragged so it shows above the world and the inventory.
 		GetComponent<Renderer>().sortingLayerName = "HUD";
 		GetComponent<Renderer>().sortingOrder = hudController.itemSortingLayer;
@@ -162,7 +162,7 @@ public class PlaceablePickup : MonoBehaviour {
 		}
 		// When there is no free or matching slot, the object returns to where the drag started.
 		// The restore also runs after a successful drop, since Destroy is deferred.
-		transform.position = orginalPosition;
+		transform.position = originalPosition;
 		transform.GetComponent<ShadowCreator>().setActive(true);
 		GetComponent<Renderer>().sortingLayerName = "GroundObjects";
 		// Same depth rule as other ground objects: a lower y gives a higher order. For example, y
